@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the store panels; it adds nothing of its own.
+/// </summary>
+public class AnimatedPanel : MonoBehaviour
+{
+}

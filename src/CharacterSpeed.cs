@@ -1,0 +1,6 @@
+public enum CharacterSpeed
+{
+	Idle,
+	Normal,
+	Fast
+}

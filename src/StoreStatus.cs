@@ -1,0 +1,6 @@
+public enum StoreStatus
+{
+	None,
+	Success,
+	Fail
+}

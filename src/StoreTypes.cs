@@ -1,0 +1,6 @@
+public enum StoreTypes
+{
+	IAP,
+	Exchange,
+	Supercharge
+}
