@@ -177,7 +177,7 @@ public class MunerisCallback : MonoBehaviour,
 
 	/// <summary>
 	/// Set once a success reward has fired, so that onEndTakeoverRequest does not also report a
-	/// failure for the same video. It is not reset to false after a success.
+	/// failure for the same video. It is reset once the end of that video is handled.
 	/// </summary>
 	bool takeoverProcessed = false;
 	/// <summary>
@@ -213,8 +213,8 @@ public class MunerisCallback : MonoBehaviour,
 			if (!takeoverProcessed && videoRewardCallBack != null) {
 				MunerisController.Instance.hideRewardVideoLoadingCntDwn = 0;
 				videoRewardCallBack (false, rewardFromDrinks);
-				takeoverProcessed = false;
 			} 
+			takeoverProcessed = false;
 		}
 
 		// Revert the BGM and SFX mute state back when end

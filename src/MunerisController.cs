@@ -95,6 +95,8 @@ public class MunerisController : MonoBehaviour {
 			         CallbackContext callbackContext, 
 			         MunerisException exception) {
 
+			// The reply has come: the 60-second fallback in Update must not answer again.
+			hideRetoreCntDwn = -1;
 			Hashtable data = new Hashtable();
 			data.Add("Lbl_Title", Localization.Get("txt_notice"));
 			data.Add("Lbl_Confirm", Localization.Get("txt_ok"));
@@ -135,8 +137,6 @@ public class MunerisController : MonoBehaviour {
 			data.Add("Lbl_Message", Localization.Get("txt_nothing_to_restore"));
 			PopupController.Instance.ShowPopup(PopupType.Notice, data);
 			LoadingController.instance.hideLoading();
-			// hideRetoreCntDwn is not reset here, so the 60-second timeout can still show a second
-			// "nothing to restore" popup after this callback.
 			IsPurchasing = false;
 		}));
 	}
