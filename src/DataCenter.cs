@@ -23,7 +23,7 @@ public class DataCenter : MonoBehaviour
 	/// Maps an upgrade to the style upgrade that buying it unlocks.
 	/// </summary>
 	public Dictionary<string, string> UpgradeUnlockedStyle = new Dictionary<string, string>();
-	public List<SelfClass.Achievement> AchievementList = new List<SelfClass.Achievement>();
+	public List<SelfClass.Achievement> AchievementList;
 
 	public List<StoreProduct> IAPPrice;
 	public List<StoreProduct> ExchangeRate;
@@ -68,28 +68,21 @@ public class DataCenter : MonoBehaviour
 		{
 			Building building = new Building(node);
 			BuildingList.Add(building.BuildingID, building);
-			BuildingCurrencyList.Add(building.BuildingID, new List<BuildingCurrency>());
-			foreach (JSONNode currency in node["currencies"].Children)
-				BuildingCurrencyList[building.BuildingID].Add(new BuildingCurrency(building.BuildingID, currency));
+			BuildingCurrencyList.Add(building.BuildingID, ParseList(node["currencies"], c => new BuildingCurrency(building.BuildingID, c)));
 			RBuildingList.Add(building.BuildingID, building.InitialAmount);
 		}
 		foreach (JSONNode node in gameData["clickables"].Children)
 		{
 			string id = (string)node["clickableId"];
-			ClickableCurrencyList.Add(id, new List<ClickableCurrency>());
-			foreach (JSONNode currency in node["currencies"].Children)
-				ClickableCurrencyList[id].Add(new ClickableCurrency(id, currency));
+			ClickableCurrencyList.Add(id, ParseList(node["currencies"], c => new ClickableCurrency(id, c)));
 		}
 		foreach (JSONNode node in gameData["upgrades"].Children)
 		{
 			Upgrade upgrade = new Upgrade(node);
 			UpgradeList.Add(upgrade.UpgradeID, upgrade);
-			UpgradeCurrencyList.Add(upgrade.UpgradeID, new List<UpgradeCurrency>());
-			foreach (JSONNode currency in node["currencies"].Children)
-				UpgradeCurrencyList[upgrade.UpgradeID].Add(new UpgradeCurrency(upgrade.UpgradeID, currency));
+			UpgradeCurrencyList.Add(upgrade.UpgradeID, ParseList(node["currencies"], c => new UpgradeCurrency(upgrade.UpgradeID, c)));
 		}
-		foreach (JSONNode node in gameData["achievements"].Children)
-			AchievementList.Add(new SelfClass.Achievement(node));
+		AchievementList = ParseList(gameData["achievements"], node => new SelfClass.Achievement(node));
 
 		RestoreStoreData();
 	}
@@ -103,15 +96,19 @@ public class DataCenter : MonoBehaviour
 	/// </summary>
 	public void RestoreStoreData()
 	{
-		IAPPrice = new List<StoreProduct>();
-		foreach (JSONNode node in gameData["iap"].Children)
-			IAPPrice.Add(new StoreProduct(node));
-		ExchangeRate = new List<StoreProduct>();
-		foreach (JSONNode node in gameData["exchange"].Children)
-			ExchangeRate.Add(new StoreProduct(node));
+		IAPPrice = ParseList(gameData["iap"], node => new StoreProduct(node));
+		ExchangeRate = ParseList(gameData["exchange"], node => new StoreProduct(node));
 		SuperCharge = new Dictionary<int, StoreProduct>();
-		foreach (JSONNode node in gameData["supercharge"].Children)
-			SuperCharge.Add(SuperCharge.Count, new StoreProduct(node));
+		foreach (StoreProduct product in ParseList(gameData["supercharge"], node => new StoreProduct(node)))
+			SuperCharge.Add(SuperCharge.Count, product);
+	}
+
+	private static List<T> ParseList<T>(JSONNode nodes, Func<JSONNode, T> parse)
+	{
+		List<T> list = new List<T>();
+		foreach (JSONNode node in nodes.Children)
+			list.Add(parse(node));
+		return list;
 	}
 
 	public double GetRCurrencyData(string currencyID)

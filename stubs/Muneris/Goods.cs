@@ -73,13 +73,10 @@ namespace Muneris.Virtualitem
 		}
 	}
 
-	public class IFindVirtualItemsCallbackDelegates
+	public class IFindVirtualItemsCallbackDelegates : CallbackDelegates<Action<List<VirtualItem>, CallbackContext, MunerisException>>
 	{
-		internal readonly Action<List<VirtualItem>, CallbackContext, MunerisException> handler;
-
-		public IFindVirtualItemsCallbackDelegates (Action<List<VirtualItem>, CallbackContext, MunerisException> handler)
+		public IFindVirtualItemsCallbackDelegates (Action<List<VirtualItem>, CallbackContext, MunerisException> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 
@@ -179,33 +176,24 @@ namespace Muneris.Virtualgood
 		}
 	}
 
-	public class IFindVirtualGoodsCallbackDelegates
+	public class IFindVirtualGoodsCallbackDelegates : CallbackDelegates<Action<List<VirtualGood>, CallbackContext, MunerisException>>
 	{
-		internal readonly Action<List<VirtualGood>, CallbackContext, MunerisException> handler;
-
-		public IFindVirtualGoodsCallbackDelegates (Action<List<VirtualGood>, CallbackContext, MunerisException> handler)
+		public IFindVirtualGoodsCallbackDelegates (Action<List<VirtualGood>, CallbackContext, MunerisException> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 
-	public class IPurchaseVirtualGoodCallbackDelegates
+	public class IPurchaseVirtualGoodCallbackDelegates : CallbackDelegates<Action<VirtualGood, CallbackContext, MunerisException>>
 	{
-		internal readonly Action<VirtualGood, CallbackContext, MunerisException> handler;
-
-		public IPurchaseVirtualGoodCallbackDelegates (Action<VirtualGood, CallbackContext, MunerisException> handler)
+		public IPurchaseVirtualGoodCallbackDelegates (Action<VirtualGood, CallbackContext, MunerisException> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 
-	public class IRestoreVirtualGoodsCallbackDelegates
+	public class IRestoreVirtualGoodsCallbackDelegates : CallbackDelegates<Action<List<VirtualGood>, CallbackContext, MunerisException>>
 	{
-		internal readonly Action<List<VirtualGood>, CallbackContext, MunerisException> handler;
-
-		public IRestoreVirtualGoodsCallbackDelegates (Action<List<VirtualGood>, CallbackContext, MunerisException> handler)
+		public IRestoreVirtualGoodsCallbackDelegates (Action<List<VirtualGood>, CallbackContext, MunerisException> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 
@@ -281,23 +269,17 @@ namespace Muneris.Messaging
 		}
 	}
 
-	public class IReceiveVirtualItemBundleMessageCallbackDelegates
+	public class IReceiveVirtualItemBundleMessageCallbackDelegates : CallbackDelegates<Action<VirtualItemBundleMessage>>
 	{
-		internal readonly Action<VirtualItemBundleMessage> handler;
-
-		public IReceiveVirtualItemBundleMessageCallbackDelegates (Action<VirtualItemBundleMessage> handler)
+		public IReceiveVirtualItemBundleMessageCallbackDelegates (Action<VirtualItemBundleMessage> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 
-	public class ISendVirtualItemBundleAcknowledgmentCallbackDelegates
+	public class ISendVirtualItemBundleAcknowledgmentCallbackDelegates : CallbackDelegates<Action<VirtualItemBundleAcknowledgment, VirtualItemBundleAcknowledgment, CallbackContext, MunerisException>>
 	{
-		internal readonly Action<VirtualItemBundleAcknowledgment, VirtualItemBundleAcknowledgment, CallbackContext, MunerisException> handler;
-
-		public ISendVirtualItemBundleAcknowledgmentCallbackDelegates (Action<VirtualItemBundleAcknowledgment, VirtualItemBundleAcknowledgment, CallbackContext, MunerisException> handler)
+		public ISendVirtualItemBundleAcknowledgmentCallbackDelegates (Action<VirtualItemBundleAcknowledgment, VirtualItemBundleAcknowledgment, CallbackContext, MunerisException> handler) : base (handler)
 		{
-			this.handler = handler;
 		}
 	}
 }

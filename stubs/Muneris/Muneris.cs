@@ -29,6 +29,19 @@ namespace Muneris
 	{
 	}
 
+	/// <summary>
+	/// A handler the game sets with Callbacks.set; the service answers through it.
+	/// </summary>
+	public class CallbackDelegates<T>
+	{
+		internal readonly T handler;
+
+		protected CallbackDelegates (T handler)
+		{
+			this.handler = handler;
+		}
+	}
+
 	public class Command
 	{
 		readonly Action run;

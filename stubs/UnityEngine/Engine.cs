@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop (not part of Unity's API): the host builds the scene,
 // calls Load, then runs frames. Awake and OnEnable of every scene object come before any Start, Start
 // before a component's first Update, then Update, coroutines and repeating invokes on simulated time.
+// The game's scripts have no OnDisable, OnDestroy or LateUpdate, so none is called.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -192,21 +193,14 @@ namespace UnityEngine
 
 		internal static void ActivationChanged (GameObject go, bool active)
 		{
-			if (!loaded || !objects.Contains (go))
-				return;
-			if (active) {
+			if (active && loaded && objects.Contains (go))
 				WakeTree (go);
-				return;
-			}
-			foreach (Component c in go.GetComponentsInTree ())
-				if (c is MonoBehaviour mb && mb.enabled && mb.awoken)
-					Call (mb, "OnDisable");
 		}
 
 		internal static void EnabledChanged (Behaviour b)
 		{
-			if (b is MonoBehaviour mb && mb.awoken && loaded && b.gameObject.activeInHierarchy)
-				Call (mb, b.enabled ? "OnEnable" : "OnDisable");
+			if (b is MonoBehaviour mb && mb.awoken && b.enabled && loaded && b.gameObject.activeInHierarchy)
+				Call (mb, "OnEnable");
 		}
 
 		static void WakeTree (GameObject go)
@@ -230,14 +224,6 @@ namespace UnityEngine
 				if (mb.enabled && !mb.destroyed)
 					Call (mb, "OnEnable");
 			}
-		}
-
-		static List<Component> GetComponentsInTree (this GameObject go)
-		{
-			List<Component> all = new List<Component> (go.components);
-			foreach (Transform child in go.transform)
-				all.AddRange (child.gameObject.GetComponentsInTree ());
-			return all;
 		}
 
 		internal static void StartRoutine (MonoBehaviour owner, IEnumerator body)
