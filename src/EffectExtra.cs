@@ -15,7 +15,7 @@ public class EffectExtra
 	{
 		IDType = type;
 		Modifier = modifier;
-		// An empty list is only logged, but GetTotalAmount then fails when it reads index 0.
+		// An empty list is only logged; GetTotalAmount then counts nothing.
 		if (list.GetLength (0) == 0)
 			Debug.Log ("Null Effect Extra List");
 		ObjectIDList = list;
@@ -41,7 +41,7 @@ public class EffectExtra
 		Dictionary<string, int> systemObject = DataCenter.GetListByIDType (IDType);
 		// "0" as the first id counts every object of this type; other ids missing from the
 		// dictionary add nothing.
-		if (ObjectIDList [0].Equals ("0")) {
+		if (ObjectIDList.Length > 0 && ObjectIDList [0].Equals ("0")) {
 			foreach (KeyValuePair<string, int> pair in systemObject) {
 				amount += pair.Value;
 			}

@@ -269,8 +269,7 @@ public class MunerisController : MonoBehaviour {
 	
 	public void LoadBannerAds () {
 		Debug.Log (">>>>>> MunerisController: LoadBannerAds");
-		// execute() is never called on this report.
-		AppEvents.report(bannerAd);
+		AppEvents.report(bannerAd).execute();
 	}
 	
 	public void RemoveBannerAds () {
@@ -315,9 +314,9 @@ public class MunerisController : MonoBehaviour {
 	public void ShowRewardVideoWithCallBack () {
 
 		LoadingController.instance.showLoading ();
-		// In the editor, the loading overlay is shown and nothing else happens, so nothing hides
-		// it.
+		// In the editor, no video is requested, and the loading overlay is hidden again.
 		if (Application.isEditor) {
+			LoadingController.instance.hideLoading ();
 		} else {
 			Debug.Log ("Takeovers.checkAvailability(rewardVideo).getAvailableCount()" + Takeovers.checkAvailability (rewardVideo).getAvailableCount ());
 			//check available count, if zero, skip reward video.
@@ -432,9 +431,13 @@ public class MunerisController : MonoBehaviour {
 						return;
 					}
 				}
+				// No good matched, so no purchase callback will come.
+				LoadingController.instance.hideLoading ();
+				IsPurchasing = false;
 			} else {
 				// The find failed, so no purchase callback will come.
 				LoadingController.instance.hideLoading ();
+				IsPurchasing = false;
 			}
 		})).execute();
 	}
@@ -480,17 +483,25 @@ public class MunerisController : MonoBehaviour {
 				Debug.Log(SelectedPack.NameTap);
 				//Note: If exception is not null, the action was not successful.
 				if (exception == null) {
+					bool found = false;
 					foreach (VirtualGood g in virtualGoods) {
 						// Unlike LuckDraw, this does not return after a match, so every good with
 						// a matching id is purchased.
 						if (string.Equals(g.getVirtualGoodId(), SelectedPack.NameTap)) {
 							//Purchase item	
+							found = true;
 							g.purchase().execute();
 						}
+					}
+					// No good matched, so no purchase callback will come.
+					if (!found) {
+						LoadingController.instance.hideLoading ();
+						IsPurchasing = false;
 					}
 				} else {
 					Debug.Log("exceptions in purchase: " + exception.Message);
 					LoadingController.instance.hideLoading ();
+					IsPurchasing = false;
 				}	
 			})).execute();
 	}
@@ -534,16 +545,24 @@ public class MunerisController : MonoBehaviour {
 				Debug.Log(SelectedPack.NameTap);	
 				//Note: If exception is not null, the action was not successful.
 				if (exception == null) {
+					bool found = false;
 					foreach (VirtualGood g in virtualGoods) {
 						if (string.Equals(g.getVirtualGoodId(), SelectedPack.NameTap)) {
 							Debug.Log("iap pressed");
 							//Purchase item	
+							found = true;
 							g.purchase().execute();
 						}
+					}
+					// No good matched, so no purchase callback will come.
+					if (!found) {
+						LoadingController.instance.hideLoading ();
+						IsPurchasing = false;
 					}
 				} else {
 					Debug.Log("exceptions in purchase: " + exception.Message);
 					LoadingController.instance.hideLoading ();
+					IsPurchasing = false;
 				}
 				
 			})

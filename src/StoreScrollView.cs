@@ -219,7 +219,7 @@ public class StoreScrollView : AnimatedPanel
 
         // i only advances when a row is filled, while j advances on every product, so skipped
         // products are passed over without using up a row.
-        for (int i = 0; i < length;)
+        for (int i = 0; i < length && j < DataCenter.Instance.SuperCharge.Count;)
         {
             StoreProduct product = DataCenter.Instance.SuperCharge[j];
 

@@ -95,6 +95,7 @@ public class UIBlastEffect : MonoBehaviour
         uiClickEffect.localPosition = startPoint;
         // Position is set before the repeating tick starts, so the first frame does not show the
         // icon where it last stopped.
+        CancelInvoke("PointToPoint");
         InvokeRepeating("PointToPoint", frameRate, frameRate);
 
         icon.enabled = true;

@@ -140,8 +140,8 @@ public class UIClickEffect : MonoBehaviour {
 		// Order matters. Each call sets alpha to its start value at once, so the fade-in call must
 		// come last to leave the effect invisible at the start. The fade-out waits lineDuration,
 		// then runs for curveDuration.
-		EffectTweenAlpha(curveDuration, 8, 1f, 0f, lineDuration);
-		EffectTweenAlpha(lineDuration, 8, 0f, 1f, 0f, true);
+		EffectTweenAlpha(curveDuration, 8, 1f, 0f, lineDuration, true);
+		EffectTweenAlpha(lineDuration, 8, 0f, 1f, 0f);
 
 		isReachingTarget			= true;
 	}

@@ -278,12 +278,12 @@ public class UIUpgradeCell : MonoBehaviour
 				}
 			}
 			string category = DataCenter.Instance.UpgradeList[upgradeID].Category;
+			// Stops here when the purchase is refused, so the skin, popup and refreshes are skipped.
+			if (!ActionController.Instance.BuyUpgrade(upgradeID)) return;
 			if (category == "1" && storedUpgrade.SkinName != null) 
 			{
 				CharacterControl.Instance.SetHandSkin(storedUpgrade.SkinName);
 			}
-			// Stops here when the purchase is refused, so the popup and refreshes are skipped.
-			if (!ActionController.Instance.BuyUpgrade(upgradeID)) return;
 
 			// UpgradeUnlockedStyle maps a bought upgrade to the style upgrade it unlocks, and the
 			// popup shows that style.

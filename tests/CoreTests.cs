@@ -34,8 +34,11 @@ public class CoreTests : GameTest
 		Assert.Equal (53, Amount ("1"));
 		Assert.Equal ("+1", Text ("Character/ClickEffect/Label"));
 		Assert.True (Get<UILabel> ("Character/ClickEffect/Label").enabled);
+		// The label stays through the fade-out that follows the fade-in.
+		Engine.Run (0.75f);
+		Assert.True (Get<UILabel> ("Character/ClickEffect/Label").enabled);
 
-		Engine.Run (1);
+		Engine.Run (0.25f);
 		Assert.Equal ("3 tap/s", Text ("UI/CurrencyDisplay/TapPerSec"));
 		Assert.Equal (1f, Get<Animator> ("Character").speed);
 		Assert.False (Get<UILabel> ("Character/ClickEffect/Label").enabled);

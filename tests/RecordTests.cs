@@ -65,5 +65,6 @@ public class RecordTests : GameTest
 		Assert.Equal (4, new EffectExtra (ListIDType.Building, 1, new[] { "2", "5" }).GetTotalAmount ());
 		DataCenter.Instance.RUpgradeList ["101"] = 1;
 		Assert.Equal (1, new EffectExtra (ListIDType.Upgrade, 1, new[] { "0" }).GetTotalAmount ());
+		Assert.Equal (0, new EffectExtra (ListIDType.Building, 1, new string[0]).Extra);
 	}
 }

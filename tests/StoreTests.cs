@@ -27,6 +27,9 @@ public class StoreTests : GameTest
 		Assert.Equal ("300", Text (Store + "Exchange/Grid/exchange1/Amount"));
 		// Bought once, supercharge1 gives its row to supercharge2, which it unlocks.
 		Assert.Equal ("All income x5", Text (Store + "Supercharge/Grid/supercharge1/Desc"));
+		// With both one-time packs bought, the rows outnumber the products left.
+		PlayerPrefs.SetInt ("supercharge2", 1);
+		Get<StoreScrollView> (Store + "Supercharge").RefreshSuperChargeList ();
 	}
 
 	[Fact]
@@ -76,6 +79,15 @@ public class StoreTests : GameTest
 		Assert.False (MunerisController.IsPurchasing);
 		Assert.False (Shown ("UI/Loading/Overlay"));
 
+		// A product the store does not serve gets no purchase callback, and the lock is released.
+		DataCenter.Instance.IAPPrice [0].NameTap = "gem_package9";
+		DataCenter.Instance.SuperCharge [1].NameTap = "supercharge9";
+		MunerisController.Instance.PurchasePackage (0);
+		Assert.False (MunerisController.IsPurchasing);
+		MunerisController.Instance.PurchareSuperCharge (1);
+		Assert.False (MunerisController.IsPurchasing);
+		Assert.False (Shown ("UI/Loading/Overlay"));
+
 		MunerisController.Instance.PurchaseRestore ();
 		Assert.Equal ("There is nothing to restore.", Text ("UI/Popups/Notice/Lbl_Message"));
 		Assert.False (MunerisController.IsPurchasing);
@@ -122,7 +134,7 @@ public class StoreTests : GameTest
 		controller.ShowCustomerSupport ();
 		controller.GotoStore ();
 		MunerisController.LogPPA ("level_up");
-		Assert.Equal (new[] { "offers", "featured", "moreapps", "customersupport", "Rate", "level_up" }, Service.Reports);
+		Assert.Equal (new[] { MunerisController.bannerAd, "offers", "featured", "moreapps", "customersupport", "Rate", "level_up" }, Service.Reports);
 		Assert.False (Shown ("UI/Loading/Overlay"));
 		controller.ShowPrivacyPolicy ();
 		Assert.Contains ("http://policy.gamestudio.example/privacy-policy/", Application.OpenedURLs);
