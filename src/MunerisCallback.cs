@@ -59,7 +59,6 @@ public class MunerisCallback : MonoBehaviour,
 				VirtualItemBundle bundle = acknowledgment.getMessage().getVirtualItemBundle();
 				foreach (VirtualItemAndQuantity vq in bundle.getVirtualItemAndQuantities()) {
 					VirtualItem item = vq.getVirtualItem();
-					int quantity = vq.getQuantity();
 					if (item.getType() == VirtualItemType.PREMIUM_CURRENCY) {
 						// rewardTimeout acts as a one-second latch. The first PremiumPills grant
 						// sets it to 1, and Update counts it back to 0, so a duplicate delivery
@@ -194,7 +193,7 @@ public class MunerisCallback : MonoBehaviour,
 	public void onDismissTakeover(Muneris.Takeover.TakeoverEvent takeoverEvent){
 		// Only the "rewardVideo" takeover pays. When no listener is subscribed, takeoverProcessed
 		// stays false.
-		if (takeoverEvent.getEvent().Equals("rewardVideo")) {
+		if (takeoverEvent.getEvent().Equals(MunerisController.rewardVideo)) {
 			if (videoRewardCallBack != null) {
 				videoRewardCallBack (true, rewardFromDrinks);
 				takeoverProcessed = true;
@@ -207,7 +206,7 @@ public class MunerisCallback : MonoBehaviour,
 	}
 
 	public void onEndTakeoverRequest(Muneris.Takeover.TakeoverEvent takeoverEvent) {
-		if (takeoverEvent.getEvent().Equals("rewardVideo")) {
+		if (takeoverEvent.getEvent().Equals(MunerisController.rewardVideo)) {
 			// If no success was reported for this video, listeners get a failure, and the loading
 			// countdown is cleared so that it cannot later fire a success as well.
 			if (!takeoverProcessed && videoRewardCallBack != null) {
