@@ -511,8 +511,6 @@ public class MunerisController : MonoBehaviour {
 
 		Debug.Log (">>>>>> MunerisController: PurchasePackage :" + SelectedPack.NameTap);
 
-		Hashtable ht = new Hashtable ();
-		ht.Add ("ItemName", SelectedPack.NameTap);
 		// Reported before the IsPurchasing check, so blocked taps are counted as well.
 		MunerisController.Report ("[Shop] Buy package Request ");
 
