@@ -51,7 +51,7 @@ public class StoreProduct
 		description = (string)data ["Description"];
 		if (description.Equals ("N/A"))
 			description = string.Empty;
-		Price = (float)data ["Price"].AsFloat;
+		Price = data ["Price"].AsFloat;
 		// A price string saved in PlayerPrefs under NameTap + "Price" wins; unit "pill_1" shows
 		// the bare number, other units are prefixed, e.g. "$" and 0.99 give "$0.99".
 		if (PlayerPrefs.HasKey (NameTap + "Price"))
