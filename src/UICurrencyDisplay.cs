@@ -171,7 +171,7 @@ public class UICurrencyDisplay : MonoBehaviour
 		storedCurrency 				= currency;
 		nowValue 					= DataCenter.Instance.GetRCurrencyData(currency.CurrencyID);
 		// Sets unit through the out parameter, so lblUnit must be updated after each call.
-		lblNowValue.text 			= MathUtil.GetDecimalNumer(out unit, nowValue, 2);
+		lblNowValue.text 			= MathUtil.GetDecimalNumer(out unit, nowValue, DecimalDigit);
 		lblUnit.text                = unit;
 
 		premiumLabel.text 			= DataCenter.Instance.GetRCurrencyData("2").ToString();
@@ -234,12 +234,12 @@ public class UICurrencyDisplay : MonoBehaviour
 				increasePerStep = (tweenAimValue - realTimeCurrencyValue) / tweenStep;
 			}
 			realTimeCurrencyValue 	= origValue + (increasePerStep * i);
-			text.text 				= MathUtil.GetDecimalNumer(out unit, realTimeCurrencyValue, 2);
+			text.text 				= MathUtil.GetDecimalNumer(out unit, realTimeCurrencyValue, DecimalDigit);
 			lblUnit.text            = unit;
 			yield return new WaitForSeconds(waittime);
 		}
 		realTimeCurrencyValue 		= tweenAimValue;
-		text.text 					= MathUtil.GetDecimalNumer(out unit, realTimeCurrencyValue, 2);
+		text.text 					= MathUtil.GetDecimalNumer(out unit, realTimeCurrencyValue, DecimalDigit);
 		lblUnit.text                = unit;
 		// Cleared last so the next change starts a fresh coroutine.
 		tweenRemainTime = 0;
