@@ -62,7 +62,7 @@ public class UIBlastEffect : MonoBehaviour
             icon.spriteName = iconSpriteName;
             icon.MakePixelPerfect();
             float ratio = defaultHeight / icon.height;
-            icon.height = 54;
+            icon.height = (int)defaultHeight;
             icon.width = (int)(ratio * icon.width);
         }
 
@@ -116,7 +116,7 @@ public class UIBlastEffect : MonoBehaviour
 
         // The default currency icon pulses the currency counter; any other icon plays the pill
         // sound and bounce instead.
-        if (icon.spriteName == "currency_icon_1")
+        if (icon.spriteName == deIconSpriteName)
         {
             UICurrencyDisplay.Instance.CurrencyMeatScale.PlayForward();
         }
