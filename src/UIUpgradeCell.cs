@@ -18,9 +18,6 @@ public class UIUpgradeCell : MonoBehaviour
 	private bool						canBuyUpgrade 			= true;
 	private List<UpgradeCurrency> 		upgradeCurrencyList 	= new List<UpgradeCurrency>();
 
-	private static Dictionary<string,int> ql;
-	private static Dictionary<string,int> qm;
-
     public string UpgradeID
     {
         get
