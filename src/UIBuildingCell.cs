@@ -141,8 +141,8 @@ public class UIBuildingCell : MonoBehaviour
 
         double baseCPS = 0;
 
-        // A per-building increase at level "1" overrides the base CPS from the currency data when
-        // one exists.
+        // A per-building increase in currency "1" overrides the base CPS from the currency data
+        // when one exists.
         if (DataCenter.Instance.PerBuildingIncrease.ContainsKey(buildingScript.BuildingID) && DataCenter.Instance.PerBuildingIncrease[buildingScript.BuildingID].ContainsKey("1"))
         {
             baseCPS = DataCenter.Instance.PerBuildingIncrease[buildingScript.BuildingID]["1"];
