@@ -20,21 +20,21 @@ public struct ObjectInstance
 		Amount = 1;
 		Position = Vector3.zero;
 	}
-	public ObjectInstance(UserAction action, string id, string iID, Vector3 p)
+	public ObjectInstance(UserAction action, string id, string instanceID, Vector3 position)
 	{
 		ActionType = action;
 		ID = id;
-		InstanceID = iID;
-		Position = p;
+		InstanceID = instanceID;
+		Position = position;
 		Amount = 1;
 	}
 
-	public ObjectInstance(UserAction action, string id, string iID, Vector3 p, int a)
+	public ObjectInstance(UserAction action, string id, string instanceID, Vector3 position, int amount)
 	{
 		ActionType = action;
 		ID = id;
-		InstanceID = iID;
-		Position = p;
-		Amount = a;
+		InstanceID = instanceID;
+		Position = position;
+		Amount = amount;
 	}
 }
